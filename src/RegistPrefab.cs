@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RegistPrefab : MonoBehaviour
+{
+    void Awake()
+    {
+        PrefabCenter.Instance.RegisterPrefab(gameObject);
+    }
+}
