@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using VContainer;
 
-public class ComboManager
+public class ComboManager : IAsyncInit
 {
     [SerializeField] private float momentkillMaxtime = 0.3f;
     Dictionary<string, (int, float)> CombieKills = new Dictionary<string, (int, float)>();
@@ -60,7 +60,7 @@ public class ComboManager
         foreach (var item in haveToHandleKill)
         {
             var kill = CombieKills[item];
-            CombieKills[item] = (kill.Item1 + 1, kill.Item2 - Time.deltaTime);
+            CombieKills[item] = (kill.Item1, kill.Item2 - Time.deltaTime);
         }
         foreach (var item in haveToRemoveKill)
         {

@@ -30,7 +30,7 @@ public class NowScore : MonoBehaviour
 
     void Start()
     {
-       
+        ReduceScore().Forget();
     }
     /// <summary>
     /// Drains one point every 0.1 s of scaled time until cts is cancelled in OnDestroy; the score

@@ -1,0 +1,6 @@
+using Cysharp.Threading.Tasks;
+
+public interface IAsyncInit
+{
+    UniTask AsyncInit();
+}

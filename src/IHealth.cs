@@ -1,0 +1,5 @@
+public interface IHealth
+{
+    float CurrentHealth { get; }
+    bool Dodelta(float damage);
+}

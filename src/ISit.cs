@@ -1,0 +1,6 @@
+public interface ISit
+{
+    bool IsSit { get; }
+    void Sit();
+    void StandUp();
+}

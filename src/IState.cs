@@ -1,0 +1,6 @@
+public interface IState
+{
+    void Start();
+    void Update();
+    void End();
+}
