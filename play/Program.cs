@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -78,28 +76,20 @@ static class Program
 
     static string Full(Transform t) => t.parent == null ? t.name : Full(t.parent) + "/" + t.name;
 
-    // Every active text, image and toggle, in creation order.
+    // Every active text, image and toggle.
     static void Show()
     {
-        var all = (List<GameObject>)typeof(Engine).GetField("objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        foreach (var g in all.ToArray())
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
         {
-            if (!g.activeInHierarchy)
-            {
-                continue;
-            }
-            foreach (var t in g.GetComponents<TMP_Text>())
-            {
-                if (t.enabled) Console.WriteLine($"text {Full(g.transform)}: {t.text}");
-            }
-            foreach (var i in g.GetComponents<Image>())
-            {
-                if (i.enabled) Console.WriteLine($"image {Full(g.transform)}: {i.color}");
-            }
-            foreach (var t in g.GetComponents<Toggle>())
-            {
-                Console.WriteLine($"toggle {Full(g.transform)}: {(t.isOn ? "on" : "off")}");
-            }
+            if (t.enabled) Console.WriteLine($"text {Full(t.transform)}: {t.text}");
+        }
+        foreach (var i in UnityEngine.Object.FindObjectsOfType<Image>())
+        {
+            if (i.enabled) Console.WriteLine($"image {Full(i.transform)}: {i.color}");
+        }
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Toggle>())
+        {
+            Console.WriteLine($"toggle {Full(t.transform)}: {(t.isOn ? "on" : "off")}");
         }
     }
 }

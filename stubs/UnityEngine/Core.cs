@@ -33,6 +33,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, null, false, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Clone(original, parent, false, position, rotation);
         public static void Destroy(Object obj, float t = 0) => Engine.pendingDestroys.Add((obj, t));
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         public static void DontDestroyOnLoad(Object target) => Engine.GoOf(target).transform.root.gameObject.keep = true;
     }
 
@@ -123,7 +125,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
+        internal bool isEnabled = true;
         internal bool awoken, started;
         public bool enabled
         {
@@ -343,7 +345,7 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
                         yield return f;
         }
 
@@ -361,7 +363,11 @@ namespace UnityEngine
                 c.destroyed = true;
                 return;
             }
-            var g = (GameObject)obj;
+            if (obj is not GameObject g)
+            {
+                obj.destroyed = true;
+                return;
+            }
             if (g.activeInHierarchy) { g.selfActive = false; Refresh(g); }
             Kill(g);
             g.transform.parentT?.children.Remove(g.transform);
@@ -409,7 +415,10 @@ namespace UnityEngine
             var root = Copy(src, true);
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component sc && sc is not Transform)
+                {
                     foreach (var f in SerializedFields(sc.GetType())) f.SetValue(pair.Value, CopyValue(f.GetValue(sc), map));
+                    if (sc is Behaviour sb) ((Behaviour)pair.Value).isEnabled = sb.isEnabled;
+                }
             var world = src.transform.position;
             root.transform.SetParent(parent, false);
             root.transform.position = position ?? (keepLocal ? root.transform.position : world);
