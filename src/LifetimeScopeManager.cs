@@ -12,10 +12,15 @@ public class LifetimeScopeManager : LifetimeScope
         DontDestroyOnLoad(gameObject);
         base.Awake();
         // UpdateEvent's init needs GameManager.Instance, which boot creates first.
-        Container.Resolve<AchivementManager>().AsyncInit().Forget();
-        Container.Resolve<ComboManager>().AsyncInit().Forget();
-        Container.Resolve<UpdateEvent>().AsyncInit().Forget();
-        Container.Resolve<UpdateNoTimeScaleEvent>().AsyncInit().Forget();
+        IAsyncInit[] inits =
+        {
+            Container.Resolve<AchivementManager>(), Container.Resolve<ComboManager>(),
+            Container.Resolve<UpdateEvent>(), Container.Resolve<UpdateNoTimeScaleEvent>()
+        };
+        foreach (var init in inits)
+        {
+            init.AsyncInit().Forget();
+        }
     }
 
     protected override void Configure(IContainerBuilder builder)
