@@ -29,6 +29,7 @@ public class GameManager : MonoBehaviour
         var score = GameObject.Find("ScoreManager").GetComponent<ScoreManager>();
         int now = score._nowScore.NowScore_;
         int aim = score._aimScore.AimScore_;
+        Debug.Log($"Level end: score {now}, aim {aim}");
         if (now >= aim)
         {
             messageBox.Show($"Win! Score:{now}", 3f, Color.green);

@@ -58,7 +58,7 @@ namespace Lean.Pool
                 byClone[clone] = this;
             }
             clone.SetActive(true);
-            foreach (var s in clone.GetComponentsInChildren<IOnSpawn>(true))
+            foreach (var s in clone.GetComponents<IOnSpawn>())
             {
                 s.OnSpawn();
                 s.onSpawn?.Invoke();
@@ -86,7 +86,7 @@ namespace Lean.Pool
             }
             if (despawned.Contains(clone)) return;
             RemoveDelayDespawn(clone);
-            foreach (var d in clone.GetComponentsInChildren<IOnDespawn>(true))
+            foreach (var d in clone.GetComponents<IOnDespawn>())
             {
                 d.OnDespawn();
                 d.onDespawn?.Invoke();

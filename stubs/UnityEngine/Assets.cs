@@ -19,13 +19,17 @@ namespace UnityEngine
 
     public static class Resources
     {
+        // An asset is loaded once: every Load of a path gives the same object, as in Unity.
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
         public static Object Load(string path)
         {
+            if (loaded.TryGetValue(path, out var o)) return o;
             var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
             if (!File.Exists(file)) return null;
-            var o = AssetJson.ToObject(JObject.Parse(File.ReadAllText(file)));
+            o = AssetJson.ToObject(JObject.Parse(File.ReadAllText(file)));
             o.name = Path.GetFileName(path);
-            return o;
+            return loaded[path] = o;
         }
         public static T Load<T>(string path) where T : Object => Load(path) as T;
     }

@@ -85,7 +85,13 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool isPlaying => playing && isActiveAndEnabled;
-        public void Play() => playing = isActiveAndEnabled;
-        public void Stop() => playing = false;
+        // No speaker here: the music starting or stopping is logged.
+        public void Play() => Set(isActiveAndEnabled);
+        public void Stop() => Set(false);
+        void Set(bool on)
+        {
+            if (on != isPlaying) Debug.Log($"AudioSource {name}: " + (on ? "play" : "stop"));
+            playing = on;
+        }
     }
 }
