@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -28,4 +29,14 @@ static class Game
     }
 
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    // Presses a key for a frame (and then holds it that many seconds) and releases it.
+    public static void Tap(string key, float hold = 0)
+    {
+        Keyboard.Press(key);
+        Engine.Frame();
+        Engine.Run(hold);
+        Keyboard.Release(key);
+        Engine.Frame();
+    }
 }

@@ -16,15 +16,6 @@ public class LevelTests
     static bool Icon(Kid k) => k.transform.GetChild(0).gameObject.activeSelf;
     static string Message => GameObject.Find("MessageBox")?.GetComponentInChildren<TMP_Text>().text;
 
-    static void Tap(string key, float hold = 0)
-    {
-        Keyboard.Press(key);
-        Engine.Frame();
-        Engine.Run(hold);
-        Keyboard.Release(key);
-        Engine.Frame();
-    }
-
     // Puts a kid just before the end marker, where its judgeEnd ray sends it back to the pool.
     static void SendOff(Kid k)
     {
@@ -68,13 +59,13 @@ public class LevelTests
         var q = Kids();
         Assert.True(Icon(q[0]));
         Assert.False(Icon(q[1]) || Icon(q[2]));
-        Tap("f", 0.3f);
+        Game.Tap("f", 0.3f);
         Assert.True(q[0].isWalk);
         var man = GameObject.Find("Man").transform;
         float x = man.position.x;
-        Tap("a", 0.5f);
+        Game.Tap("a", 0.5f);
         Assert.True(man.position.x < x - 0.5f);
-        Tap("space");
+        Game.Tap("space");
         float stopped = q[0].transform.position.x;
         Engine.Run(1);
         Assert.False(q[0].isWalk);
@@ -94,7 +85,7 @@ public class LevelTests
         foreach (var add in new[] { 100, 200 })
         {
             var kid = Kids().First(k => k.transform.position.x > 2.9f);
-            Tap("f", 0.1f);
+            Game.Tap("f", 0.1f);
             int before = Score;
             kid.transform.position = new Vector3(-2f, 0, 0);
             Engine.Run(0.3f);
@@ -117,7 +108,7 @@ public class LevelTests
         Engine.Run(7);
         var car = Object.FindObjectsOfType<Car>().Single();
         var kid = Kids()[0];
-        Tap("f", 0.2f);
+        Game.Tap("f", 0.2f);
         car.transform.position = kid.transform.position + Vector3.up;
         Engine.Run(0.3f);
         Assert.Equal(car.transform, kid.transform.parent);
@@ -211,7 +202,7 @@ public class LevelTests
         Assert.False(q[0].GetAttack(blow));
         q[0].GetComponent<Health>().Dodelta(1);
         Assert.Equal(2, q[0].gameObject.layer);
-        Tap("f", 0.2f);
+        Game.Tap("f", 0.2f);
         Assert.False(q[0].isWalk);
         q[0].Revive();
         Assert.Equal(3, q[0].gameObject.layer);

@@ -35,14 +35,6 @@ public class MenuTests
 
     static void Click(string name) => Game.Find<Button>(name).onClick.Invoke();
 
-    static void Tap(string key)
-    {
-        Keyboard.Press(key);
-        Engine.Frame();
-        Keyboard.Release(key);
-        Engine.Frame();
-    }
-
     static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
     // The first kid of the queue at the begin point, 8 s into the level.
@@ -134,7 +126,7 @@ public class MenuTests
         Shoot(kid.transform.position);
         Engine.Run(0.2f);
         Assert.True(kid.GetComponent<Health>().IsDie);
-        Tap("e");
+        Game.Tap("e");
         Engine.Run(4);
         Assert.True(kid.activeSelf);
         Assert.Equal(3, kid.layer);
@@ -150,7 +142,7 @@ public class MenuTests
         var start = kid.transform.position;
         Man.position = start + Vector3.down * 0.5f;
         Engine.Frame();
-        Tap("e");
+        Game.Tap("e");
         Assert.True(kid.GetComponent<CanBeThrow>().IsSky);
         Shoot(kid.transform.position);
         Engine.Run(0.2f);
@@ -226,13 +218,13 @@ public class MenuTests
         var kid = Object.FindObjectsOfType<Kid>().OrderBy(k => k.transform.position.x).Last();
         kid.transform.position = parked + Vector3.left;
         Engine.Frame();
-        Tap("e");
+        Game.Tap("e");
         Assert.Equal("Seat0", kid.transform.parent.name);
         Assert.True(kid.IsSit);
-        Tap("q");
+        Game.Tap("q");
         Assert.Null(kid.transform.parent);
         Assert.False(kid.IsSit);
-        Tap("e");
+        Game.Tap("e");
         Assert.True(kid.IsSit);
         Engine.Run(5);
         Assert.True(bus.position.x < parked.x);
