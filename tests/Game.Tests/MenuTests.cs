@@ -211,21 +211,18 @@ public class MenuTests
         Engine.Run(0.5f);
         Assert.Equal(parked, bus.position);
         Assert.True(seat.icon.activeSelf);
-        Man.position = parked + Vector3.left * 6;
-        Engine.Frame();
-        Assert.False(seat.icon.activeSelf);
-        Man.position = parked + Vector3.down;
-        var kid = Object.FindObjectsOfType<Kid>().OrderBy(k => k.transform.position.x).Last();
-        kid.transform.position = parked + Vector3.left;
-        Engine.Frame();
+        // Man where he starts, the kids where they queue.
         Game.Tap("e");
-        Assert.Equal("Seat0", kid.transform.parent.name);
+        var kid = seat.allSeats[0].GetChild(0).GetComponent<Kid>();
         Assert.True(kid.IsSit);
         Game.Tap("q");
         Assert.Null(kid.transform.parent);
         Assert.False(kid.IsSit);
         Game.Tap("e");
         Assert.True(kid.IsSit);
+        Game.Tap("s", 1.5f);
+        Assert.Equal(parked, bus.position);
+        Assert.False(seat.icon.activeSelf);
         Engine.Run(5);
         Assert.True(bus.position.x < parked.x);
         bus.position = new Vector3(-15.5f, parked.y, 0);
