@@ -486,6 +486,11 @@ namespace UnityEngine.SceneManagement
         public static void Register(string name, Action build) => builders[name] = build;
         public static void LoadScene(string sceneName)
         {
+            if (!builders.ContainsKey(sceneName))
+            {
+                Debug.LogError($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
             Engine.UnloadScene();
             builders[sceneName]();
         }
