@@ -76,7 +76,7 @@ static class Program
 
     static string Full(Transform t) => t.parent == null ? t.name : Full(t.parent) + "/" + t.name;
 
-    // Every active text, image and toggle.
+    // Every active text, image, toggle and sprite.
     static void Show()
     {
         foreach (var t in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
@@ -90,6 +90,10 @@ static class Program
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Toggle>())
         {
             Console.WriteLine($"toggle {Full(t.transform)}: {(t.isOn ? "on" : "off")}");
+        }
+        foreach (var s in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
+        {
+            if (s.enabled) Console.WriteLine($"sprite {Full(s.transform)}: {s.transform.position}");
         }
     }
 }
