@@ -177,12 +177,16 @@ public class LevelTests
         Engine.Run(16.9f - Time.time);
         Assert.True(Dead(q[0]));
         Assert.Equal(5, Shots());
+        var trails = Object.FindObjectsOfType<TrailRenderer>();
+        Assert.All(trails, t => Assert.True(t.enabled));
         Assert.False(q[1].gameObject.activeSelf || q[2].gameObject.activeSelf);
         // The last dead kid leaves after its 3 s, so the second wave starts.
         Engine.Run(20.7f - Time.time);
         Assert.Single(Kids());
         Assert.Equal("1", Text("Sign_Crossing_Begin"));
         Assert.Equal(5, Shots());
+        // Back in the pool, each bullet's trail is off.
+        Assert.Equal(5, trails.Count(t => !t.enabled));
         Engine.Run(0.6f);
         Assert.True(Shots() > 5);
     }
