@@ -486,13 +486,13 @@ namespace UnityEngine.SceneManagement
         public static void Register(string name, Action build) => builders[name] = build;
         public static void LoadScene(string sceneName)
         {
-            if (!builders.ContainsKey(sceneName))
+            if (!builders.TryGetValue(sceneName, out var build))
             {
                 Debug.LogError($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
             Engine.UnloadScene();
-            builders[sceneName]();
+            build();
         }
     }
 }
