@@ -8,15 +8,16 @@ public class MessageBox : MonoBehaviour
     private      TimeNoScaleAction _timeNoScaleAction;
 
     // {显示函数}
-    public void Show(string content , float duration = 1f , Color color = default)
+    public void Show(string content , float duration = 1f , Color? color = null)
     {
-        // Pauses the game while shown. Only the timer callback below clears the pause.
+        // Pauses the game while shown. The timer callback below or Close clears the pause.
         GameManager.Instance.Pause = true;
         gameObject.SetActive(true);
         _tmpText.text     = content;
-        // Color is applied as given, and default(Color) has alpha 0.
-        _tmpText.color    = color;
-        // The handle is kept so Close can cancel the pending timer.
+        // Without a color the text is white.
+        _tmpText.color    = color ?? Color.white;
+        // A message still shown gives up its timer; the handle is kept so Close can cancel the pending timer.
+        MyTimerAction.Instance.RemoveNoScaleTimeAction(_timeNoScaleAction);
         _timeNoScaleAction = MyTimerAction.Instance.AddNoScaleTimeAction(duration , () =>
         {
             GameManager.Instance.Pause = false;
@@ -27,6 +28,7 @@ public class MessageBox : MonoBehaviour
 
     public void Close()
     {
+        GameManager.Instance.Pause = false;
         gameObject.SetActive(false);
         _tmpText.color = Color.white;
         MyTimerAction.Instance.RemoveNoScaleTimeAction(_timeNoScaleAction);

@@ -61,7 +61,7 @@ public class BootTests
     }
 
     [Fact]
-    public void MessageBoxPausesAndHidesAfterItsDurationCloseCancelsTheHide()
+    public void MessageBoxPausesAndHidesAfterItsDurationANewOneTakesOverTheTimerCloseUnpauses()
     {
         Game.Start();
         var box = GameManager.Instance.GetComponentsInChildren<MessageBox>(true)[0];
@@ -73,11 +73,16 @@ public class BootTests
         Assert.False(box.gameObject.activeSelf);
         Assert.Equal(1, Time.timeScale);
 
+        box.Show("first", 1f, Color.red);
+        Engine.Run(0.6f);
         box.Show("again", 1f);
+        Assert.Equal(Color.white, box._tmpText.color);
+        Engine.Run(0.6f);
+        Assert.True(box.gameObject.activeSelf);
+        Assert.Equal(0, Time.timeScale);
         box.Close();
         Assert.False(box.gameObject.activeSelf);
-        Engine.Run(1.1f);
-        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
