@@ -241,6 +241,8 @@ public class Kid : MonoBehaviour, IGetAttacked, ISit, IOnDespawn
     public void OnDespawn()
     {
         Sign_Crossing_Begin.instance.ReduceKid();
+        // Back in the pool, this clone may pass again as a new kid.
+        Sign_Crossing_Pass.instance.RemovePassedKid(gameObject.GetInstanceID());
     }
 
     public Action onDespawn { get; set; }

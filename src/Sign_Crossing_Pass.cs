@@ -50,7 +50,6 @@ public class Sign_Crossing_Pass : MonoBehaviour
     {
         passedKids.Add(instanceid);
         passedCount++; ShowPassedCount(passedCount);
-        RemovePassedKid(instanceid);
         
         var obj= LeanPool.Spawn(ScoreShowFx);
 

@@ -98,6 +98,16 @@ public class LevelTests
         Assert.Equal("2", Text("Sign_Crossing_Pass"));
         Engine.Run(1);
         Assert.All(popups, p => Assert.True(p != null && !p.gameObject.activeSelf));
+        // A passed kid brought back over the sign is not counted again.
+        Kids()[0].transform.position = new Vector3(-1.5f, 0, 0);
+        Engine.Run(1);
+        Assert.Equal("2", Text("Sign_Crossing_Pass"));
+        // Back from the pool in the next wave, the clones pass again as new kids.
+        foreach (var k in Kids()) SendOff(k);
+        for (int i = 0; i < 30 && Kids().Length < 2; i++) Engine.Run(0.2f);
+        foreach (var k in Kids()) k.transform.position = new Vector3(-3f, 0, 0);
+        Engine.Run(0.3f);
+        Assert.Equal("4", Text("Sign_Crossing_Pass"));
     }
 
     [Fact]
