@@ -44,7 +44,7 @@ public class Ability : MonoBehaviour
     {
         Debug.Log($"abilityName:{abilityName}");
         _image = GetComponent<Image>();
-        _image.sprite = (Resources.Load("AbilityCard/"+abilityName) as AbilityCard).image;
+        _image.sprite = (Resources.Load("AbilityCard/"+abilityName) as AbilityCard)?.image;
     }
 
     void Awake()

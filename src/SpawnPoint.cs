@@ -23,6 +23,7 @@ public class SpawnPoint : MonoBehaviour
     }
 
     private CancellationTokenSource cts = new CancellationTokenSource();
+    private TimeAction delayAction;
 
     #region >0 摆烂代码
 
@@ -53,12 +54,13 @@ public class SpawnPoint : MonoBehaviour
             cts = new CancellationTokenSource();
         }
         // The loop starts delay seconds after enabling.
-        MyTimerAction.Instance.AddTimingAction(delay , null , () => { Spawn().Forget(); });
+        delayAction = MyTimerAction.Instance.AddTimingAction(delay , null , () => { Spawn().Forget(); });
     }
 
     private void OnDisable()
     {
         cts.Cancel();
+        MyTimerAction.Instance.RemoveTimingAction(delayAction);
     }
 
     private void OnDestroy()
