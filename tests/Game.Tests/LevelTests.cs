@@ -24,7 +24,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J1_WavesSpawnOneByOneQueueCountDownAndEndWithTheScore()
+    public void WavesSpawnOneByOneQueueCountDownAndEndWithTheScore()
     {
         Game.Start("Level");
         Assert.Equal("5", Text("Sign_Crossing_Begin"));
@@ -52,7 +52,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J2_ManMovesSelectsTheFrontKidPassesAndStopsIt()
+    public void ManMovesSelectsTheFrontKidPassesAndStopsIt()
     {
         Game.Start("Level");
         Engine.Run(7.5f);
@@ -75,7 +75,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J3_PassedKidsScoreWithTheComboAndTheFloatingScoreGoesBack()
+    public void PassedKidsScoreWithTheComboAndTheFloatingScoreGoesBack()
     {
         Game.Start("Level");
         Engine.Run(1);
@@ -111,7 +111,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J4_CarsKillAndCarryKidsFreezeManAndKeepToTheirMaximum()
+    public void CarsKillAndCarryKidsFreezeManAndKeepToTheirMaximum()
     {
         Game.Start("Level");
         Object.FindObjectsOfType<SpawnCarPoint>()[0].maxCarCount = 1;
@@ -155,7 +155,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J5_SoldierAndPlaneKillKidsAndEffectsGoBackOnTime()
+    public void SoldierAndPlaneKillKidsAndEffectsGoBackOnTime()
     {
         Game.Start("Level");
         Engine.Run(7.5f);

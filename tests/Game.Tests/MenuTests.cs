@@ -53,7 +53,7 @@ public class MenuTests
         LeanPool.Spawn(Field<GameObject>(Sign_Crossing_Begin.instance, prefab), at, Quaternion.identity);
 
     [Fact]
-    public void J6_CardsToggleUnderTheLimitSavedOnesRedNextStart()
+    public void CardsToggleUnderTheLimitSavedOnesRedNextStart()
     {
         Game.Start("Menu");
         Color Card(string n) => Game.Find<Image>(n).color;
@@ -93,7 +93,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_SpeedAddsTenToMansSpeed()
+    public void SpeedAddsTenToMansSpeed()
     {
         Level("Speed");
         float x = Man.position.x;
@@ -104,7 +104,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_StrongKnocksTheCarAwayManNotFrozen()
+    public void StrongKnocksTheCarAwayManNotFrozen()
     {
         Level("Strong");
         Man.position = new Vector3(0, -1, 0);
@@ -118,7 +118,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_RiviveStandsAShotKidUpDespawnCancelled()
+    public void RiviveStandsAShotKidUpDespawnCancelled()
     {
         Level("Rivive");
         var kid = FrontKid();
@@ -135,7 +135,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_ThrowFliesTheKidUnhurtAndItLands()
+    public void ThrowFliesTheKidUnhurtAndItLands()
     {
         Level("Throw");
         var kid = FrontKid();
@@ -155,7 +155,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_HoldCarriesTheNearestKidWhilePressed()
+    public void HoldCarriesTheNearestKidWhilePressed()
     {
         Level("Hold");
         var kid = FrontKid();
@@ -199,7 +199,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J8_BusAt20sSeatsUnseatsLeavesWithPassengers()
+    public void BusAt20sSeatsUnseatsLeavesWithPassengers()
     {
         Level("SchoolBus");
         Engine.Run(19.9f);
@@ -232,7 +232,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J8_BumperStopsCarShotsAtHalfHealthStartFire()
+    public void BumperStopsCarShotsAtHalfHealthStartFire()
     {
         Level();
         var bus = Spawn("SchoolBus", new Vector3(0.5f, -0.7f, 0));
@@ -268,7 +268,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J9_EveryTargetDoneOrCountedGotoMenu()
+    public void EveryTargetDoneOrCountedGotoMenu()
     {
         Game.Start();
         var a = LifetimeScopeManager.Instance.Container.Resolve<AchivementManager>();
@@ -296,7 +296,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J10_MusicOnThenOffAndKeptOffSpacePrintsAddress()
+    public void MusicOnThenOffAndKeptOffSpacePrintsAddress()
     {
         Game.Start("Menu");
         Assert.True(Game.Find<Toggle>("BGM").isOn);
