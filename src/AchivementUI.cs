@@ -12,27 +12,25 @@ public class AchivementUI : MonoBehaviour
     void Awake()
     {
         // Fills the [Inject] fields in Awake, so _achivementManager is set before Start reads it.
-        LifetimeScopeManager.
-                                                                                                            Instance.Container.Inject(this);
+        LifetimeScopeManager.Instance.Container.Inject(this);
     }
     // Start is called before the first frame update
     void Start()
     {
         foreach (var aim in _achivementManager.aimAchiveMent.allAchiveMentAim)
         {
-            AimAchiveMent.AimAchiveMentConten tmpAimAchiveMent = aim;
             GameObject achivementInstance = Instantiate(AchiveMentPrefab, Content);
-            achivementInstance.name = tmpAimAchiveMent.UIName;
+            achivementInstance.name = aim.UIName;
             // Prefab child order matters: child 1 is the name text, child 2 an Image whose first
             // child is the description.
-            achivementInstance.transform.GetChild(1).GetComponent<TMP_Text>().text = tmpAimAchiveMent.UIName;
-            achivementInstance.transform.GetChild(2).GetChild(0).GetComponent<TMP_Text>().text = tmpAimAchiveMent.aimAchiveMentData.info;
+            achivementInstance.transform.GetChild(1).GetComponent<TMP_Text>().text = aim.UIName;
+            achivementInstance.transform.GetChild(2).GetChild(0).GetComponent<TMP_Text>().text = aim.aimAchiveMentData.info;
 
-            int aim_ = tmpAimAchiveMent.aimAchiveMentData.Aim;
-            int curAchivement = _achivementManager.GetAchiveMent(tmpAimAchiveMent.aimAchiveMentData.AchiveMentVarible);
+            int aimCount = aim.aimAchiveMentData.Aim;
+            int curAchivement = _achivementManager.GetAchiveMent(aim.aimAchiveMentData.AchiveMentVarible);
             
             // Done once the count reaches Aim, e.g. 10 of 10.
-            if (curAchivement >= aim_)
+            if (curAchivement >= aimCount)
             {
                 achivementInstance.transform.GetChild(2).GetComponent<Image>().enabled = true;
             }

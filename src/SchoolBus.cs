@@ -36,19 +36,18 @@ public class SchoolBus : MonoBehaviour,IOnSpawn,IGetAttacked
         _fxManager = GetComponent<FxManager>();
         _health.OnDie += () =>
         {
-                       
             _fxManager.SpawnFx("Boom_1");
-                       _fxManager.SpawnFx("Boom_2");
-                       _fxManager.SpawnFx("Boom_3");
+            _fxManager.SpawnFx("Boom_2");
+            _fxManager.SpawnFx("Boom_3");
         };
-        tobeginpoint_state=new State(_stateMachine,new System.Action(() =>
+        tobeginpoint_state=new State(_stateMachine,() =>
         {
             _animator.Play("walk");
            _audioManager.PlayAuidoTransform("run");
             // The begin point is read on entry, so a reused bus always targets the current one.
             beginpoint = Sign_Crossing_Begin.instance.BeginPoint();
             _seat.SetEnble(false);
-        }),()=>
+        },()=>
         {
             transform.Translate(Vector3.left*Time.deltaTime*speed);
             // Stops once the point 2.8 units left of the bus is within 1 unit of the begin point.
@@ -60,7 +59,7 @@ public class SchoolBus : MonoBehaviour,IOnSpawn,IGetAttacked
         {
             _audioManager.StopSounds();
         });
-        idle_state =new State(_stateMachine,new Action(() =>
+        idle_state =new State(_stateMachine,() =>
         {
             _animator.Play("idle");
             _seat.SetEnble(true);
@@ -69,16 +68,16 @@ public class SchoolBus : MonoBehaviour,IOnSpawn,IGetAttacked
             {
                _stateMachine.ChangeState(toend_State);
             });
-        }),null,()=>
+        },null,()=>
         {
             _seat.SetEnble(false);
         });
-        toend_State=new State(_stateMachine, new Action(() =>
+        toend_State=new State(_stateMachine, () =>
         {
             _seat.SetEnble(false);
             _animator.Play("walk");
             _audioManager.PlayAuidoTransform("run");
-        }),()=>
+        },()=>
         {
             transform.Translate(Vector3.left*Time.deltaTime*speed);
             // Despawns once within 1 unit of the spot 20 units left of the begin point.
