@@ -56,10 +56,10 @@ public class AttackBumb : MonoBehaviour, IOnSpawn
                // this object.
                if (takedamage_.CurrentHealth <= 0)// 杀死了
                 {
-                    var loock_p=PrefabCenter.Instance.GetGameObj(objid).transform;
-                    loock_p.parent = transform;
-                    loock_p.position = new Vector3(loock_p.position.x, attackKidPos.position.y, attackKidPos.position.z);
-                    Kids.Add(loock_p.gameObject);
+                    var kidTransform=PrefabCenter.Instance.GetGameObj(objid).transform;
+                    kidTransform.parent = transform;
+                    kidTransform.position = new Vector3(kidTransform.position.x, attackKidPos.position.y, attackKidPos.position.z);
+                    Kids.Add(kidTransform.gameObject);
                     ProCamera2DShake.Instance.Shake(HurtKidShake);
                      _audioManager.PlayAuidoVector3(SoundName);
                     PrefabCenter.Instance.GetIntefaceComponent<Kid>(objid)[0].BeHit();
@@ -88,10 +88,10 @@ public class AttackBumb : MonoBehaviour, IOnSpawn
     {
         if (Kids != null)
         {
-            foreach (var VARIABLE in Kids)
+            foreach (var kid in Kids)
           {
-              LeanPool.Despawn(VARIABLE);
-              Sign_Crossing_Pass.instance.RemovePassedKid(VARIABLE.GetInstanceID());
+              LeanPool.Despawn(kid);
+              Sign_Crossing_Pass.instance.RemovePassedKid(kid.GetInstanceID());
           }
         }
        

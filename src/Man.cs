@@ -242,33 +242,33 @@ public class Man : MonoBehaviour, IGetAttacked, Lean.Pool.IOnSpawn
         if (colliders.Length > 0)
         {
             float distance = Vector2.Distance(colliders[0].transform.position, transform.position);
-            Collider2D a = colliders[0];
+            Collider2D nearest = colliders[0];
             foreach (var collider in colliders)
             {
                 var dis = Vector2.Distance(collider.transform.position, transform.position);
                 if (dis < distance)
                 {
                     distance = dis;
-                    a = collider;
+                    nearest = collider;
                 }
             }
 
-            int b = a.gameObject.GetInstanceID();
+            int kidId = nearest.gameObject.GetInstanceID();
             //只有人没接完的时候才判断接近的人是否隔离区域
-            if (PrefabCenter.Instance.GetIntefaceComponent<Kid>(b)[0].isArrive<=0)
+            if (PrefabCenter.Instance.GetIntefaceComponent<Kid>(kidId)[0].isArrive<=0)
             {
                 int findinstanceid=Sign_Crossing_Begin.instance.GetNearKid();
                 if (findinstanceid != 0)
                 {
-                    b = findinstanceid;
+                    kidId = findinstanceid;
                 }
             }
             // Clear the old highlight before switching so only one child is ever marked.
-            if (NowKid != 0 && NowKid != b)
+            if (NowKid != 0 && NowKid != kidId)
             {
                 PrefabCenter.Instance.GetIntefaceComponent<Kid>(NowKid)[0].HideSelect();
             }
-            NowKid = b;
+            NowKid = kidId;
             // ShowSelect runs every frame while a child is in range, even if unchanged.
             PrefabCenter.Instance.GetIntefaceComponent<Kid>(NowKid)[0].ShowSelect();
         }
@@ -287,12 +287,12 @@ public class Man : MonoBehaviour, IGetAttacked, Lean.Pool.IOnSpawn
     {
         // While frozen, nothing updates: no movement, child selection or Pass.
         if(!isMove)return;
-        float number = moveInput.magnitude;
+        float inputMagnitude = moveInput.magnitude;
         // moveDelta > 0 means input magnitude grew since the last frame; with magnitude under 0.2
         // this is a start from rest, so the faster beginMoveLerp applies.
-        moveDelta = number - beforeMoveDelta;
-        beforeMoveDelta = number;
-        if (number < 0.2f&&moveDelta>0)
+        moveDelta = inputMagnitude - beforeMoveDelta;
+        beforeMoveDelta = inputMagnitude;
+        if (inputMagnitude < 0.2f&&moveDelta>0)
         {
             // Lerp factor is rate times frame time, e.g. 5 × 0.016 = 0.08 of the remaining gap per
             // frame; above 1/deltaTime it overshoots.

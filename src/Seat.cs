@@ -146,9 +146,9 @@ public class Seat : MonoBehaviour,IOnDespawn
    /// </summary>
    public void OnDespawn()
    {
-      foreach (var VARIABLE in allSeats)
+      foreach (var seat in allSeats)
       {
-       var childrenSeat=  MyTools.GetAllChildren(VARIABLE, 0);
+       var childrenSeat=  MyTools.GetAllChildren(seat, 0);
        if (childrenSeat.Count > 0)
        {
            foreach (var chd in childrenSeat)

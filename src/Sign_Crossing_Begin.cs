@@ -58,9 +58,9 @@ public class Sign_Crossing_Begin : MonoBehaviour
         // allKids = 10.
         if (AllKidsWave.Count > 0)
         {
-            foreach (var VARIABLE in AllKidsWave)
+            foreach (var wave in AllKidsWave)
             {
-                allKids += VARIABLE.amount;
+                allKids += wave.amount;
             }
         }
 
@@ -174,13 +174,13 @@ public class Sign_Crossing_Begin : MonoBehaviour
         {
            var mindistance = Vector2.Distance(array[0].transform.position, beginPoint.position);
            var minobj = array[0];
-           foreach (var VARIABLE in array)
+           foreach (var collider in array)
            {
-               var now_distance = Vector2.Distance(VARIABLE.transform.position, beginPoint.position);
+               var now_distance = Vector2.Distance(collider.transform.position, beginPoint.position);
                if (now_distance < mindistance)
                {
                    mindistance = now_distance;
-                   minobj = VARIABLE;
+                   minobj = collider;
                }
            }
             return minobj.gameObject.GetInstanceID();
